@@ -1,12 +1,14 @@
+using MY;
+
 class Program
 {
     static int Main(string[] args)
     {
         MY.MyInit.InitLanguage();
         MY.MyLog.InitLog();
-        MY.MyConsole.ShowTitle();
         MY.MyInit.InitVars();
         MY.MyOptions.InitConfig();
+        MY.MyConsole.ShowTitle();
         MY.MyInit.InitEmbeddedFiles();
         MY.MyUpdate.CheckUpdate();
 

@@ -30,7 +30,7 @@ namespace MY
 
                     SignedCms cms = new SignedCms();
                     cms.Decode(cInput);
-                    if (cms.Detached)
+                    if (cms.Detached || cms.ContentInfo.Content.Length == 0)
                     {
                         throw new System.InvalidOperationException(STRINGS.FileWrong + FileP7M.HeadAndTail(70));
                     }
