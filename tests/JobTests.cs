@@ -64,17 +64,18 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData("C.UTF-8", "-r", "README.html")]
-    [InlineData("C.UTF-8", "-l", "license.txt")]
-    [InlineData("it_IT.UTF-8", "--readme", "LEGGIMI.html")]
-    [InlineData("it_IT.UTF-8", "--license", "licenza.txt")]
-    public void ReadmeAndLicenseOpenTheDocumentOfTheLanguage(string lang, string sw, string document)
+    [InlineData("C.UTF-8", "-r", "README.html", "Free for personal use")]
+    [InlineData("C.UTF-8", "-l", "license.txt", "Free for personal use")]
+    [InlineData("it_IT.UTF-8", "--readme", "LEGGIMI.html", "Gratis per uso personale")]
+    [InlineData("it_IT.UTF-8", "--license", "licenza.txt", "Gratis per uso personale")]
+    public void ReadmeAndLicenseOpenTheDocumentOfTheLanguage(string lang, string sw, string document, string copyright)
     {
         var app = new App();
         var (code, output, _) = app.RunIn(lang, null, sw);
 
         var path = Path.Combine(app.DocDir, document);
         Assert.Equal(0, code);
+        Assert.Contains(copyright, output);
         Assert.Contains(path, output.Split('\n'));
         using var resource = new StreamReader(typeof(MyInit).Assembly.GetManifestResourceStream("unp7ms." + document)!);
         Assert.Equal(resource.ReadToEnd(), File.ReadAllText(path));
