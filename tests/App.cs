@@ -34,16 +34,16 @@ public sealed class App
 
     public (int Code, string Out, string Err) Run(params string[] args) => RunIn("C.UTF-8", null, args);
 
-    public string? Setting(string key) => (string?)Add(System.Xml.Linq.XDocument.Load(Config), key).Attribute("value");
+    public string? Setting(string key) => (string?)Entry(System.Xml.Linq.XDocument.Load(Config), key).Attribute("value");
 
     public void SetConfig(string key, string value)
     {
         var xml = System.Xml.Linq.XDocument.Load(Config);
-        Add(xml, key).SetAttributeValue("value", value);
+        Entry(xml, key).SetAttributeValue("value", value);
         xml.Save(Config);
     }
 
-    static System.Xml.Linq.XElement Add(System.Xml.Linq.XDocument xml, string key) =>
+    static System.Xml.Linq.XElement Entry(System.Xml.Linq.XDocument xml, string key) =>
         xml.Descendants("add").Single(e => (string?)e.Attribute("key") == key);
 
     public static byte[] Sign(byte[] content, bool detached = false)
