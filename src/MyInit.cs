@@ -38,6 +38,7 @@ namespace MY
             {
                 MyConsole.WriteError(MY.STRINGS.Main_BLOCKINGERRORCREATINGDIRCTORY + cDocAppPath + Environment.NewLine + e.ToString());
                 Console.ReadLine();
+                Environment.Exit(-1);
             }
 
             readmehtm_FILE = Path.Combine(cDocAppPath, "README.html");
@@ -60,7 +61,7 @@ namespace MY
             {
                 try
                 {
-                    var resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(sResourceName);
+                    using var resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(sResourceName);
                     if (resourceStream != null)
                     {
                         using (var fileStream = File.Create(sDestFile))
@@ -73,6 +74,7 @@ namespace MY
                     else
                     {
                         MyLog.Logger.Error(STRINGS.FileGenericError + sDestFile);
+                        return false;
                     }
                 }
 

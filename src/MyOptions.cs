@@ -31,6 +31,7 @@ namespace MY
             AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", cConfigFilename);
 
             //MaxOpenedFiles
+            iMaxOpenedFiles = GetMaxOpenFiles();
             if (iMaxOpenedFiles < 1)
             {
                 AddOrUpdateAppSettings("MaxOpenedFiles", "16");

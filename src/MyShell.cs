@@ -18,6 +18,10 @@ namespace MY
                     directoryPath = ".";
                     directoryPath = Path.GetFullPath(directoryPath);
                 }
+                if (!Directory.Exists(directoryPath))
+                {
+                    continue;
+                }
                 var filesToProcess = Path.GetFileName(expandedArg);
                 foreach (var path in Directory.GetFiles(directoryPath, filesToProcess))
                 {
@@ -30,7 +34,7 @@ namespace MY
         public static void ShellOpen(string aFile)
         {
             aFile = "\"" + aFile + "\"";
-            Process aprocess = new Process();
+            using Process aprocess = new Process();
             aprocess.StartInfo.UseShellExecute = false;
 
             if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
@@ -47,7 +51,7 @@ namespace MY
             {
                 aprocess.StartInfo.UseShellExecute = true;
                 aprocess.StartInfo.WindowStyle = ProcessWindowStyle.Minimized;
-                aprocess.StartInfo.WorkingDirectory = Path.GetDirectoryName(aFile);
+                aprocess.StartInfo.WorkingDirectory = Path.GetDirectoryName(aFile.Trim('"'));
                 aprocess.StartInfo.FileName = aFile;
                 aprocess.StartInfo.Verb = "OPEN";
             }

@@ -48,8 +48,11 @@ namespace MY
             {
                 var myreq = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(aURL);
                 myreq.Timeout = 1000;
-                System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)myreq.GetResponse();
-                return new StreamReader(response.GetResponseStream()).ReadToEnd();
+                using System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)myreq.GetResponse();
+                using StreamReader reader = new StreamReader(response.GetResponseStream());
+                string aVersion = reader.ReadToEnd();
+                System.Version.Parse(aVersion); // a body that is no version is reported as an update error
+                return aVersion;
             }
             catch (Exception ex)
             {

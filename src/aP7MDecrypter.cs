@@ -13,6 +13,7 @@ namespace MY
 
         public aP7MDecrypter(string FileP7M)
         {
+            this.FileP7M = FileP7M;
             if (!File.Exists(FileP7M))
             {
                 this.Error = STRINGS.FileNotExists + MY.StringExt.HeadAndTail(FileP7M, 60);

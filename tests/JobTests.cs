@@ -15,7 +15,7 @@ public class JobTests
         File.WriteAllBytes(Path.Combine(app.Work, "b.p7m"), App.Sign(Xml));
         File.WriteAllText(Path.Combine(app.Work, "bad.p7m"), "not a signed file");
 
-        var (_, output, error) = app.Run("-no", "*.p7m");
+        var (_, output, error) = app.Run("-no", Path.Combine("nosuchdir", "*.p7m"), "*.p7m");
 
         Assert.Equal(Pdf, File.ReadAllBytes(Path.Combine(app.Work, "a.pdf")));
         Assert.Equal(Xml, File.ReadAllBytes(Path.Combine(app.Work, "b.xml")));

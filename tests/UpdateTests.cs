@@ -15,22 +15,30 @@ public class UpdateTests
     {
         siteVersion ??= AppVersion;
         var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        _ = Answer(listener, siteVersion);
-
-        var output = new App().RunIn("C.UTF-8", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port, "-h").Out;
+        var output = new App().RunIn("C.UTF-8", Serve(listener, siteVersion), "-h").Out;
         listener.Stop();
 
         Assert.Contains((found ? STRINGS.UpdateFound : STRINGS.UpdateNotFound) + ": " + siteVersion, output);
     }
 
-    [Fact]
-    public void AnUnreachableSiteIsReportedAndTheRunGoesOn()
+    [Theory]
+    [InlineData(null)]
+    [InlineData("<html><body>Moved</body></html>")]
+    public void AnUnreachableSiteOrOneThatAnswersNoVersionIsReportedAndTheRunGoesOn(string? body)
     {
-        var (code, output, error) = new App().Run("-h");
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        var (code, output, error) = new App().RunIn("C.UTF-8", body == null ? null : Serve(listener, body), "-h");
+        listener.Stop();
         Assert.Contains(STRINGS.UpdateError + MyUpdate.SITEAPP, error);
         Assert.Equal(0, code);
         Assert.Contains(STRINGS.ConsoleLanguage, output);
+    }
+
+    static string Serve(TcpListener listener, string body)
+    {
+        listener.Start();
+        _ = Answer(listener, body);
+        return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
     static async Task Answer(TcpListener listener, string body)
