@@ -36,8 +36,6 @@ namespace MY
 
         public static void ShowHelp()
         {
-            string AppName = Assembly.GetExecutingAssembly()?.GetName()?.Name ?? MyInit.appname;
-
             //NO WriteLine() (=> no log)
             System.Console.WriteLine(MY.STRINGS.ConsoleHelp);
             System.Console.WriteLine("Auto open: " + MyOptions.GetAutoOpenState());

@@ -62,7 +62,6 @@ namespace MY
 
         public static int GetMaxOpenFiles()
         {
-            string sVal = ConfigurationManager.AppSettings?.Get("MaxOpenedFiles") ?? "";
             Int32.TryParse(ConfigurationManager.AppSettings?.Get("MaxOpenedFiles"), out iMaxOpenedFiles);
 
             return iMaxOpenedFiles;

@@ -15,8 +15,7 @@ namespace MY
                 var directoryPath = Path.GetDirectoryName(expandedArg) ?? "";
                 if (directoryPath.Length == 0)
                 {
-                    directoryPath = ".";
-                    directoryPath = Path.GetFullPath(directoryPath);
+                    directoryPath = Path.GetFullPath(".");
                 }
                 if (!Directory.Exists(directoryPath))
                 {
