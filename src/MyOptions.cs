@@ -46,16 +46,16 @@ namespace MY
 
         public static string GetAutoOpenState()
         {
-            var elenco = (ConfigurationManager.AppSettings?.Get("AutoOpen") ?? "");
-            if (elenco == "1")
+            var sVal = (ConfigurationManager.AppSettings?.Get("AutoOpen") ?? "");
+            if (sVal == "1")
             { return "ON"; }
             return "OFF";
         }
 
         public static string GetAutoSilentState()
         {
-            var elenco = (ConfigurationManager.AppSettings?.Get("Silent") ?? "");
-            if (elenco == "1")
+            var sVal = (ConfigurationManager.AppSettings?.Get("Silent") ?? "");
+            if (sVal == "1")
             { return "ON"; }
             return "OFF";
         }
