@@ -16,7 +16,7 @@ namespace MY
             this.FileP7M = FileP7M;
             if (!File.Exists(FileP7M))
             {
-                this.Error = STRINGS.FileNotExists + MY.StringExt.HeadAndTail(FileP7M, 60);
+                this.Error = STRINGS.FileNotExists + FileP7M.HeadAndTail(60);
             }
 
             if (this.Error.Length < 1)
